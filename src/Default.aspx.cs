@@ -53,7 +53,7 @@ public partial class _Default : System.Web.UI.Page
 
         //Report processing and rendering will happen remotely on a report server
         ReportViewer1.ServerReport.ReportPath = "/Spar/Main";
-        ReportViewer1.ServerReport.SetParameters(new[] { new ReportParameter("XML_UID", "100") });
+        ReportViewer1.ServerReport.SetParameters(new[] { new ReportParameter("XML_UID", _uniqueId) });
         ReportViewer1.ServerReport.Refresh();
         
 
