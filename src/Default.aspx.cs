@@ -101,7 +101,7 @@ public partial class _Default : System.Web.UI.Page
 
         //  1.  Define authentication credentials
         ReportExecution2005.ReportExecutionService _executionHeaderInfo = new ReportExecution2005.ReportExecutionService();
-        _executionHeaderInfo.Url = "http://203.0.113.10/ReportServer/ReportExecution2005.asmx";
+        _executionHeaderInfo.Url = ConfigurationManager.AppSettings["ReportServerUrl"] + "/ReportExecution2005.asmx";
         _executionHeaderInfo.Credentials = System.Net.CredentialCache.DefaultCredentials;
 
         switch (exportFormat)
