@@ -100,9 +100,9 @@ public partial class _Default : System.Web.UI.Page
         string reportFormatType = "";
 
         //  1.  Define authentication credentials
-        ReportExecution2005.ReportExecutionService _executionHeaderInfo = new ReportExecution2005.ReportExecutionService();
-        _executionHeaderInfo.Url = ConfigurationManager.AppSettings["ReportServerUrl"] + "/ReportExecution2005.asmx";
-        _executionHeaderInfo.Credentials = System.Net.CredentialCache.DefaultCredentials;
+        ReportExecution2005.ReportExecutionService _executionService = new ReportExecution2005.ReportExecutionService();
+        _executionService.Url = ConfigurationManager.AppSettings["ReportServerUrl"] + "/ReportExecution2005.asmx";
+        _executionService.Credentials = System.Net.CredentialCache.DefaultCredentials;
 
         switch (exportFormat)
         {
@@ -120,14 +120,14 @@ public partial class _Default : System.Web.UI.Page
         if (typeOfForm == TypeOfForm.RemittanceAdvise)
         {
             
-            _executionHeaderInfo.LoadReport("/Spar/RemittancePrint", deviceInfo);
+            _executionService.LoadReport("/Spar/RemittancePrint", deviceInfo);
         }
             
         else if (typeOfForm == TypeOfForm.TaxInvoice)
         {
             
 
-            _executionHeaderInfo.LoadReport("/Spar/TaxInvoicePrint", deviceInfo);
+            _executionService.LoadReport("/Spar/TaxInvoicePrint", deviceInfo);
         }
             
 
@@ -139,10 +139,10 @@ public partial class _Default : System.Web.UI.Page
         parameters[0] = new ReportExecution2005.ParameterValue();
         parameters[0].Name = "XML_UID";
         parameters[0].Value = _uniqueId;
-        _executionHeaderInfo.SetExecutionParameters(parameters, "en-us");
+        _executionService.SetExecutionParameters(parameters, "en-us");
 
         //   4.  Request the file render and specify output format
-        byte[] File = _executionHeaderInfo.Render(reportFormatType, deviceInfo, out extension, out encoding, out mimeType, out _warnings, out _streamIDs);
+        byte[] File = _executionService.Render(reportFormatType, deviceInfo, out extension, out encoding, out mimeType, out _warnings, out _streamIDs);
 
         Response.AddHeader("content-disposition", "attachment; filename=pdf01." + extension);
         Response.OutputStream.Write(File, 0, File.Length);
